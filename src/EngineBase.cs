@@ -20,7 +20,7 @@ public class EngineBase : MonoBehaviour
     {
         value = Mathf.Clamp(value, minimum, maximum);
 
-        if (moveType == MoveType.position)
+        if (moveType == MoveType.translation)
         {
             this.transform.localPosition = value * axis;
         }
