@@ -39,20 +39,19 @@ public class SteeringController : MonoBehaviour
                 if (steerRadius > 0)
                 {
                     // The ±1.06 term shifts the radius to each wheel's side. 1.057 (rear) and 1.2
-                    // (front) are used as the axle offsets. As written, the radius sits inside the
-                    // square root unsquared; for example, radius 3 gives the rear right wheel
-                    // -asin(1.057/√3.057) ≈ -37°.
-                    rearRightWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + (steerRadius - 1.06f))) * Mathf.Rad2Deg;
-                    rearLeftWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + (steerRadius + 1.06f))) * Mathf.Rad2Deg;
-                    frontRightWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + (steerRadius - 1.06f))) * Mathf.Rad2Deg;
-                    frontLeftWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + (steerRadius + 1.06f))) * Mathf.Rad2Deg;
+                    // (front) are used as the axle offsets; for example, radius 3 gives the rear
+                    // right wheel -asin(1.057/√(1.057² + 1.94²)) ≈ -28.6°.
+                    rearRightWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + Mathf.Pow(steerRadius - 1.06f, 2))) * Mathf.Rad2Deg;
+                    rearLeftWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + Mathf.Pow(steerRadius + 1.06f, 2))) * Mathf.Rad2Deg;
+                    frontRightWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + Mathf.Pow(steerRadius - 1.06f, 2))) * Mathf.Rad2Deg;
+                    frontLeftWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + Mathf.Pow(steerRadius + 1.06f, 2))) * Mathf.Rad2Deg;
                 }
                 if (steerRadius < 0)
                 {
-                    rearRightWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + (Mathf.Abs(steerRadius) + 1.06f))) * Mathf.Rad2Deg;
-                    rearLeftWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + (Mathf.Abs(steerRadius) - 1.06f))) * Mathf.Rad2Deg;
-                    frontRightWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + (Mathf.Abs(steerRadius) + 1.06f))) * Mathf.Rad2Deg;
-                    frontLeftWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + (Mathf.Abs(steerRadius) - 1.06f))) * Mathf.Rad2Deg;
+                    rearRightWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + Mathf.Pow(Mathf.Abs(steerRadius) + 1.06f, 2))) * Mathf.Rad2Deg;
+                    rearLeftWheel.GetComponent<EngineBase>().requireValue = Mathf.Asin(1.057f / Mathf.Sqrt(1.057f * 1.057f + Mathf.Pow(Mathf.Abs(steerRadius) - 1.06f, 2))) * Mathf.Rad2Deg;
+                    frontRightWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + Mathf.Pow(Mathf.Abs(steerRadius) + 1.06f, 2))) * Mathf.Rad2Deg;
+                    frontLeftWheel.GetComponent<EngineBase>().requireValue = -Mathf.Asin(1.2f / Mathf.Sqrt(1.2f * 1.2f + Mathf.Pow(Mathf.Abs(steerRadius) - 1.06f, 2))) * Mathf.Rad2Deg;
 
                 }
             }

@@ -120,8 +120,8 @@ public class UDPServer : MonoBehaviour
     public static List<byte[]> SegmentData(byte[] data)
     {
         List<byte[]> result = new List<byte[]>();
-        // Integer division happens before rounding, so 120000 bytes gives 2, not 3.
-        int countMessages = Mathf.CeilToInt(data.Length/ UDPServer.MAXMESSAGEDATASIZE);
+        // Rounded up, so 120000 bytes gives 3.
+        int countMessages = Mathf.CeilToInt((float)data.Length/ UDPServer.MAXMESSAGEDATASIZE);
         // Count is split base 255, not 256: 300 gives {1, 45}.
         byte[] containingAdress = new byte[2] {(byte)(countMessages / 255), (byte)(countMessages - ((int)(countMessages / 255)) * 255) };
         byte[] packetId = new byte[6] { (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256) };
