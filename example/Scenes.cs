@@ -417,7 +417,7 @@ public static class Scenes
         setSpawn.consoleText = consoleText;
         setSpawn.alphDropDown = Dropdown("LetterDropdown", consolePanel, Enumerable.Range(0, 13).Select(i => ((char)('A' + i)).ToString()).ToArray(), () => { });
         setSpawn.numDropDown = Dropdown("NumberDropdown", consolePanel, Enumerable.Range(1, 13).Select(i => i.ToString()).ToArray(), () => { });
-        Button("Spawn", consolePanel, setSpawn.ButtonSpawn);
+        Button("SpawnRover", consolePanel, setSpawn.ButtonSpawn);
         TimeControll time = consolePanel.gameObject.AddComponent<TimeControll>();
         time.saveSystem = saveSystem;
         time.slider = Slider("TimeSlider", consolePanel, time.SliderChange);

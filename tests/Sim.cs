@@ -1,0 +1,62 @@
+// Test helpers: load the example's scenes, step frames with a fixed delta, type console lines.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Sim
+{
+    public static int Port;
+
+    static Sim()
+    {
+        Scenes.Register();
+        Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+    }
+
+    // Loads a scene as the example does, on a free UDP port, and runs its first frame.
+    public static void Load(int scene)
+    {
+        CollisionDetect.collision = null;
+        Time.timeScale = 1;
+        SceneManager.LoadScene(scene);
+        EngineHost.Step(0);
+        using (UdpClient probe = new UdpClient(0)) Port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+        foreach (UDPServer server in UnityEngine.Object.FindObjectsOfType<UDPServer>()) server.port = Port;
+        EngineHost.Step(0.02f);
+    }
+
+    public static void Run(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / 0.02f); i++) EngineHost.Step(0.02f);
+    }
+
+    public static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().First();
+
+    public static GameObject Find(string name) => GameObject.Find(name);
+
+    public static T Get<T>(string name) => Find(name).GetComponent<T>();
+
+    public static void Click(string name) => Get<Button>(name).onClick.Invoke();
+
+    // Types a line into the console, presses Run and returns the reply without its time stamp.
+    public static string Type(string line)
+    {
+        Get<EngineController>().program.text = line;
+        Click("Run");
+        return Get<EngineController>().consoleText.text.TrimEnd('\n').Split('\n').Last().Substring(9);
+    }
+
+    // Answers the file dialog's prompt with a path.
+    public static void Answer(string path) => Console.SetIn(new StringReader(path + "\n"));
+
+    public static string TempFile(string extension) => Path.Combine(Directory.CreateTempSubdirectory().FullName, "file" + extension);
+}
