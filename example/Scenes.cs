@@ -14,6 +14,8 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
+    public static int UdpPort = 8051;
+
     public static void Register()
     {
         SceneManager.AddScene(0, "MainMenu", BuildMenu);
@@ -477,11 +479,11 @@ public static class Scenes
             Button("SaveMaze", consolePanel, saveMaze.SaveMazeToTXT);
         }
 
-        // UDP command server on port 8051.
+        // UDP command server, on port 8051 unless told otherwise.
         GameObject server = Obj("Server", null);
         ExempleServerProcessor processor = server.AddComponent<ExempleServerProcessor>();
         UDPServer udp = server.AddComponent<UDPServer>();
-        udp.port = 8051;
+        udp.port = UdpPort;
         processor.uDPServer = udp;
         processor.engineController = engine;
         processor.cameraController = cameraController;

@@ -19,18 +19,20 @@ public static class Sim
     static Sim()
     {
         Scenes.Register();
+        using (UdpClient probe = new UdpClient(0)) Port = Scenes.UdpPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
         Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
     }
 
-    // Loads a scene as the example does, on a free UDP port, and runs its first frame.
+    // Loads a scene as the example does, with nothing carried over from an earlier test, and runs
+    // its first frame.
     public static void Load(int scene)
     {
         CollisionDetect.collision = null;
+        DataOnLoad.data = null;
+        DataOnLoad.loadedPath = null;
         Time.timeScale = 1;
         SceneManager.LoadScene(scene);
         EngineHost.Step(0);
-        using (UdpClient probe = new UdpClient(0)) Port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-        foreach (UDPServer server in UnityEngine.Object.FindObjectsOfType<UDPServer>()) server.port = Port;
         EngineHost.Step(0.02f);
     }
 
