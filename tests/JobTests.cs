@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -42,8 +43,9 @@ public class JobTests
     public void UdpCommandsAreProcessedAndAnswered()
     {
         Load(1);
-        Thread.Sleep(300);
+        for (int i = 0; i < 500 && !IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners().Any(e => e.Port == Port); i++) Thread.Sleep(10);
         using UdpClient client = new UdpClient(0);
+        client.Client.ReceiveTimeout = 10000;
         Assert.Equal("Sensor Compass 0", Encoding.UTF8.GetString(Exchange(client, "sensor compass")));
         Assert.Contains("[UDP] Sensor Compass 0", Get<EngineController>().consoleText.text);
 
@@ -102,7 +104,7 @@ public class JobTests
         Assert.Equal("Sensor Gyroscope 10 340", Type("sensor gyroscope"));
         Assert.Equal("Sensor Velocity 0", Type("sensor velocity"));
         Assert.Equal("Sensor FrontRightTireVel 0", Type("sensor frontrighttirevel"));
-        Assert.Equal("Sensor ElbowMin 0", Type("sensor elbowmin"));
+        Assert.Equal("Sensor ElbowMax 0", Type("sensor elbowmax"));
         Type("engine FrontLeftWheel -20");
         Run(2);
         Assert.Equal("Sensor FrontLeftWheelPos -20", Type("sensor frontleftwheelpos"));

@@ -21,29 +21,32 @@ public class UiJobTests
         EngineHost.Step(0.02f);
         string[] walls = Walls();
         Type("engine FrontRightWheel 20");
-        Type("teleport a 1");
+        Transform body = Find("Body").transform;
+        body.position = new Vector3(6, 2.2f, 7);
+        body.rotation = Quaternion.Euler(0, 90, 0);
         string path = TempFile(".json");
         Answer(path);
         Click("SaveSettings");
         Assert.Contains("\"Scene\":2", File.ReadAllText(path));
 
         Type("engine FrontRightWheel -10");
-        Type("teleport b 2");
+        body.position = Vector3.zero;
         Answer(path);
         Click("LoadSettings");
         EngineHost.Step(0.02f);
         EngineHost.Step(0.02f);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
-        Assert.True(Find("Body").transform.position == new Vector3(0, 2.2f, 0));
+        Assert.True(Find("Body").transform.position == new Vector3(6, 2.2f, 7));
+        Assert.Equal(90, Find("Body").transform.eulerAngles.y, 3);
         Assert.Equal(20, Get<EngineAcc>("FrontRightWheel").value);
         Assert.Equal(20, Get<Slider>("FrontRightWheelSlider").value);
         Assert.Equal(walls, Walls());
 
-        Type("teleport b 2");
+        Find("Body").transform.position = Vector3.zero;
         Click("Stop");
         EngineHost.Step(0.02f);
         EngineHost.Step(0.02f);
-        Assert.True(Find("Body").transform.position == new Vector3(0, 2.2f, 0));
+        Assert.True(Find("Body").transform.position == new Vector3(6, 2.2f, 7));
     }
 
     [Fact]
