@@ -291,9 +291,9 @@ public static class Scenes
         settings.WheelSlider = wheelNames.Select((n, i) => Slider(n + "WheelSlider", wheelsPanel, () => settings.WheelRotationChange(i))).ToArray();
         settings.ArmSlider = settings.Arm.Select((e, i) => Slider(e.name + "Slider", panels[1].transform, () => settings.RoboticArmChange(i))).ToArray();
         settings.MastSlider = settings.Mast.Select((e, i) => Slider(e.name + "Slider", panels[2].transform, () => settings.MastChange(i))).ToArray();
-        foreach (EngineBase[] joints in new[] { settings.Tire, settings.Wheel, settings.Arm, settings.Mast })
+        foreach (var (joints, sliders) in new[] { (settings.Tire, settings.TireSlider), (settings.Wheel, settings.WheelSlider), (settings.Arm, settings.ArmSlider), (settings.Mast, settings.MastSlider) })
             for (int i = 0; i < joints.Length; i++)
-                joints[i].slider = (joints == settings.Tire ? settings.TireSlider : joints == settings.Wheel ? settings.WheelSlider : joints == settings.Arm ? settings.ArmSlider : settings.MastSlider)[i];
+                joints[i].slider = sliders[i];
         settings.roverSpeed = Ui<InputField>("RoverSpeed", wheelsPanel);
         settings.steerRadius = Ui<InputField>("SteerRadius", wheelsPanel);
         Button("ApplyRadius", wheelsPanel, settings.AutomaticWheel);

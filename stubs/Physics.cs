@@ -23,7 +23,6 @@ namespace UnityEngine
     public struct JointMotor
     {
         public float targetVelocity;
-        public float force;
     }
 
     public class HingeJoint : Component
@@ -51,12 +50,7 @@ namespace UnityEngine
         public GameObject gameObject;
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point;
-        public float distance;
-        public Transform transform;
-    }
+    public struct RaycastHit { }
 
     public static class Physics
     {
@@ -79,11 +73,10 @@ namespace UnityEngine
             return false;
         }
 
-        // Nearest box hit within maxDistance; a box that holds the origin is not hit.
+        // Whether a box is hit within maxDistance; a box that holds the origin is not hit.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            float best = float.PositiveInfinity;
             Vector3 d = direction.normalized;
             foreach (BoxCollider c in Colliders())
             {
@@ -96,16 +89,14 @@ namespace UnityEngine
                     float v = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
                     float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
                     float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
-                    if (Math.Abs(v) < 1e-9f) { if (o < lo || o > hi) miss = true; continue; }
+                    if (Math.Abs(v) < 1e-9f) { miss |= o < lo || o > hi; continue; }
                     float t1 = (lo - o) / v, t2 = (hi - o) / v;
                     near = Math.Max(near, Math.Min(t1, t2));
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
-                if (miss || near > far || near < 0 || near > maxDistance || near >= best) continue;
-                best = near;
-                hitInfo = new RaycastHit { point = origin + d * near, distance = near, transform = c.transform };
+                if (!miss && near <= far && near >= 0 && near <= maxDistance) return true;
             }
-            return best <= maxDistance;
+            return false;
         }
 
         // One physics step: OnCollisionEnter/OnCollisionExit for box pairs, at least one of them on

@@ -33,8 +33,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current => FindObjectsOfType<EventSystem>().FirstOrDefault();
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+        GameObject selected;
+        public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
     }
 
     public class PointerEventData
