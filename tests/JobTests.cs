@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -23,7 +22,10 @@ public class JobTests
         Load(1);
         EngineController console = Get<EngineController>();
         console.program.text = "sensor compass\n\nblah";
+        console.scrollView.GetComponent<ScrollRect>().normalizedPosition = new Vector2(0, 0.0005f);
         Click("Run");
+        EngineHost.Step(0.02f);
+        Assert.True(console.scrollView.GetComponent<ScrollRect>().normalizedPosition == Vector2.zero);
         string[] lines = console.consoleText.text.TrimEnd('\n').Split('\n');
         Assert.Equal(2, lines.Length);
         Assert.Matches(@"^\d\d:\d\d:\d\d Sensor Compass 0$", lines[0]);
@@ -43,7 +45,6 @@ public class JobTests
     public void UdpCommandsAreProcessedAndAnswered()
     {
         Load(1);
-        for (int i = 0; i < 500 && !IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners().Any(e => e.Port == Port); i++) Thread.Sleep(10);
         using UdpClient client = new UdpClient(0);
         client.Client.ReceiveTimeout = 10000;
         Assert.Equal("Sensor Compass 0", Encoding.UTF8.GetString(Exchange(client, "sensor compass")));
@@ -120,6 +121,7 @@ public class JobTests
         Assert.Equal("4", Get<GPSSensorControlls>().inputFieldZ.text);
         Assert.Equal("10", Get<GyroSensorControlls>().inputFieldX.text);
         Assert.Equal("-59", Find("Thermometer").GetComponent<OtherSensorControlls>().inputField.text);
+        Assert.Equal("0", Get<VelocitySensorControlls>().inputField.text);
     }
 
     [Fact]
@@ -224,8 +226,9 @@ public class JobTests
         Load(1);
         Assert.Equal("Teleport to B 3", Type("teleport b 3"));
         Assert.True(Find("Body").transform.position == new Vector3(8, 2.2f, 4));
+        Find("Body").transform.position = new Vector3(10, 2.2f, 4);
         Assert.Equal("[ERROR](Teleport) - Something in the way", Get<EngineController>().ProcessCommand("teleport b 3"));
-        Assert.True(Find("Body").transform.position == new Vector3(8, 2.2f, 4));
+        Assert.True(Find("Body").transform.position == new Vector3(10, 2.2f, 4));
         Get<SetSpawn>().alphDropDown.value = 0;
         Click("SpawnRover");
         Assert.True(Find("Body").transform.position == new Vector3(8, 2.2f, 0));
@@ -270,14 +273,13 @@ public class JobTests
         Assert.Equal("MastCam opened", Type("mastopen"));
         Run(4);
         Assert.Equal(-90, Get<EngineAcc>("MastBase").value);
+        Assert.Equal("MastCam looking at: [ 90, 30 ]", Type("mastspherical 90 30"));
+        Assert.Equal(new[] { "-0.866", "0.5" }, Get<CamMastApplyValues>().InputCoordinates.Take(2).Select(f => f.text));
         Assert.Equal("MastCam looking at: [ 1, 1, 1 ]", Type("mastxyz 1 1 1"));
         UISettings ui = Get<UISettings>();
         Assert.Equal(45, ui.MastSlider[1].value, 3);
         Assert.Equal(-35.264, ui.MastSlider[2].value, 3);
         Assert.Equal(new[] { "-45", "35.264" }, Get<CamMastApplyValues>().InputSphericalCoordinates.Select(f => f.text));
-        Assert.Equal("MastCam looking at: [ 0, 0 ]", Type("mastspherical 0 0"));
-        Assert.Equal(0, ui.MastSlider[1].value, 3);
-        Assert.Equal(0, ui.MastSlider[2].value, 3);
         Assert.Equal("MastCam closed", Type("mastclose"));
         Assert.All(ui.MastSlider, s => Assert.Equal(0, s.value));
     }

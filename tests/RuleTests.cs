@@ -70,6 +70,7 @@ public class RuleTests
         Type("engine FrontRightWheel 120");
         Run(3);
         Assert.Equal(90, wheel.value);
+        Assert.Equal(0, wheel.speed);
         Assert.True(wheel.transform.localRotation == Quaternion.AngleAxis(90, Vector3.up));
     }
 

@@ -3,7 +3,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Threading;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,6 +29,7 @@ public static class Sim
     // its first frame.
     public static void Load(int scene)
     {
+        Settle();
         CollisionDetect.collision = null;
         DataOnLoad.data = null;
         DataOnLoad.loadedPath = null;
@@ -34,6 +37,15 @@ public static class Sim
         SceneManager.LoadScene(scene);
         EngineHost.Step(0);
         EngineHost.Step(0.02f);
+        Settle();
+    }
+
+    // Waits until each started UDP server listens: a scene torn down before its server's thread has
+    // bound the port would leave the port taken, and the next scene's server would fail on it.
+    public static void Settle()
+    {
+        foreach (UDPServer server in UnityEngine.Object.FindObjectsOfType<UDPServer>().Where(s => s.processMessage != null))
+            for (int i = 0; i < 500 && !IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners().Any(e => e.Port == server.port); i++) Thread.Sleep(10);
     }
 
     public static void Run(float seconds)

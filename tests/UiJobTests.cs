@@ -43,6 +43,7 @@ public class UiJobTests
         Assert.Equal(walls, Walls());
 
         Find("Body").transform.position = Vector3.zero;
+        Settle();
         Click("Stop");
         EngineHost.Step(0.02f);
         EngineHost.Step(0.02f);
