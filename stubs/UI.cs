@@ -33,8 +33,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current => FindObjectsOfType<EventSystem>().FirstOrDefault();
-        GameObject selected;
-        public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
+        // Nothing is drawn, so the selection has no effect.
+        public void SetSelectedGameObject(GameObject selected) { }
     }
 
     public class PointerEventData
@@ -131,7 +131,8 @@ namespace TMPro
     public class TMP_InputField : UnityEngine.UI.Selectable
     {
         public string text = "";
-        public void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
+        // Nothing is drawn, so the focus has no effect.
+        public void Select() { }
     }
 
     public class TMP_Dropdown : UnityEngine.UI.Selectable

@@ -25,7 +25,7 @@ public class JobTests
         console.scrollView.GetComponent<ScrollRect>().normalizedPosition = new Vector2(0, 0.0005f);
         Click("Run");
         EngineHost.Step(0.02f);
-        Assert.True(console.scrollView.GetComponent<ScrollRect>().normalizedPosition == Vector2.zero);
+        Assert.Equal(Vector2.zero, console.scrollView.GetComponent<ScrollRect>().normalizedPosition);
         string[] lines = console.consoleText.text.TrimEnd('\n').Split('\n');
         Assert.Equal(2, lines.Length);
         Assert.Matches(@"^\d\d:\d\d:\d\d Sensor Compass 0$", lines[0]);

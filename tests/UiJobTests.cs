@@ -165,7 +165,7 @@ public class UiJobTests
         Get<TooltipsTexts>("Help").OnPointerEnter(new PointerEventData(EventSystem.current));
         Assert.True(tooltip.activeSelf);
         Assert.Equal("Help", tooltip.transform.Find("Text").GetComponent<TMP_Text>().text);
-        Assert.True(tooltip.transform.Find("Background").GetComponent<RectTransform>().sizeDelta == new Vector2(48, 28));
+        Assert.Equal(new Vector2(48, 28), tooltip.transform.Find("Background").GetComponent<RectTransform>().sizeDelta);
         Get<TooltipsTexts>("Help").OnPointerExit(null);
         Assert.False(tooltip.activeSelf);
 
