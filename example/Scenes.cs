@@ -487,5 +487,6 @@ public static class Scenes
         processor.uDPServer = udp;
         processor.engineController = engine;
         processor.cameraController = cameraController;
+        Button("ToggleServer", consolePanel, udp.ToggleRun);
     }
 }
