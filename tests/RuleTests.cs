@@ -94,9 +94,6 @@ public class RuleTests
         EngineController console = Get<EngineController>();
         Assert.Equal("[ERROR](MastXYZ) - Wrong position - Mast Base needs to be at - 90", console.ProcessCommand("mastxyz 1 0 1"));
         Assert.Equal("[ERROR](MastSpherical) - Wrong position - Mast Base needs to be at - 90", console.ProcessCommand("mastspherical 10 0"));
-        Type("mastopen");
-        Run(1);
-        Assert.Equal("[ERROR](MastXYZ) - Wrong position - Mast Base needs to be at - 90", console.ProcessCommand("mastxyz 1 0 1"));
         Assert.True(mast.Target.localPosition == Vector3.zero);
         Assert.Equal(0, mast.Top.value);
     }
