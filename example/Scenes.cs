@@ -319,7 +319,7 @@ public static class Scenes
         {
             GameObject content = blocks.Panels[i].gameObject;
             RectTransform icon = Obj("Icon", blocks.Parents[i], default, typeof(RectTransform)).GetComponent<RectTransform>();
-            Button("Collapse", blocks.Parents[i], () => { blocks.RunButton(content); blocks.RotateIcon(icon); });
+            Button(blockNames[i].Replace("Block", "Collapse"), blocks.Parents[i], () => { blocks.RunButton(content); blocks.RotateIcon(icon); });
         }
 
         // Arm panel: arm and Watson coordinates.
@@ -438,23 +438,23 @@ public static class Scenes
         end.toggleMax = Ui<Toggle>("Max", sensorPanels[0].transform);
         GPSSensorControlls gps = sensorPanels[1].AddComponent<GPSSensorControlls>();
         gps.title = Text("Title", sensorPanels[1].transform, "GPS");
-        gps.inputFieldX = Ui<TMP_InputField>("X", sensorPanels[1].transform);
-        gps.inputFieldY = Ui<TMP_InputField>("Y", sensorPanels[1].transform);
-        gps.inputFieldZ = Ui<TMP_InputField>("Z", sensorPanels[1].transform);
+        gps.inputFieldX = Ui<TMP_InputField>("GPSX", sensorPanels[1].transform);
+        gps.inputFieldY = Ui<TMP_InputField>("GPSY", sensorPanels[1].transform);
+        gps.inputFieldZ = Ui<TMP_InputField>("GPSZ", sensorPanels[1].transform);
         GyroSensorControlls gyro = sensorPanels[2].AddComponent<GyroSensorControlls>();
         gyro.title = Text("Title", sensorPanels[2].transform, "Gyroscope");
-        gyro.inputFieldX = Ui<TMP_InputField>("X", sensorPanels[2].transform);
-        gyro.inputFieldZ = Ui<TMP_InputField>("Z", sensorPanels[2].transform);
+        gyro.inputFieldX = Ui<TMP_InputField>("GyroscopeX", sensorPanels[2].transform);
+        gyro.inputFieldZ = Ui<TMP_InputField>("GyroscopeZ", sensorPanels[2].transform);
         foreach (string sensorName in new[] { "Velocity", "Compass", "Thermometer", "Humiditymeter", "WindSpeed" })
         {
             Transform row = Obj(sensorName, sensorPanels[3].transform, default, typeof(RectTransform)).transform;
             OtherSensorControlls other = row.gameObject.AddComponent<OtherSensorControlls>();
             other.title = Text("Title", row, sensorName);
-            other.inputField = Ui<TMP_InputField>("Value", row);
+            other.inputField = Ui<TMP_InputField>(sensorName + "Value", row);
         }
         VelocitySensorControlls velocity = sensorPanels[4].AddComponent<VelocitySensorControlls>();
         velocity.title = Text("Title", sensorPanels[4].transform, "FrontRightTire");
-        velocity.inputField = Ui<TMP_InputField>("Value", sensorPanels[4].transform);
+        velocity.inputField = Ui<TMP_InputField>("TireVelocityValue", sensorPanels[4].transform);
         TMP_Dropdown sensorDropdown = Ui<TMP_Dropdown>("SensorDropdown", sensorsPanel);
         DropDownOpenPanel openPanel = sensorDropdown.gameObject.AddComponent<DropDownOpenPanel>();
         openPanel.panels = sensorPanels;

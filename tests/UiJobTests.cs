@@ -140,10 +140,10 @@ public class UiJobTests
         EngineHost.Step(0.02f);
         Assert.All(Get<UIButtons>().UIPanels, p => Assert.True(p.transform.localScale == new Vector3(0, 1, 1)));
 
-        Click("Collapse");
+        Click("SteeringCollapse");
         Assert.True(Find("SteeringBlock").transform.Find("Content").localScale == new Vector3(1, 0, 1));
         Assert.Equal(270, Find("SteeringBlock").transform.Find("Icon").eulerAngles.z, 3);
-        Click("Collapse");
+        Click("SteeringCollapse");
         Assert.True(Find("SteeringBlock").transform.Find("Content").localScale == Vector3.one);
 
         Get<TMP_Dropdown>("SensorDropdown").value = 2;
