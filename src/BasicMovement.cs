@@ -51,7 +51,7 @@ public class BasicMovement : MonoBehaviour
             Rigidbody rigidbody = GetComponent<Rigidbody>();
             // The sign of the remaining angle flips once the heading passes the target, so a
             // mismatch with rotDir means the turn is done.
-            if (Mathf.RoundToInt(Mathf.Sign(Mathf.DeltaAngle(rigidbody.rotation.eulerAngles.y + rigidbody.angularVelocity.y * Time.fixedDeltaTime, finishAngle))) != rotDir)
+            if (Mathf.RoundToInt(Mathf.Sign(Mathf.DeltaAngle(rigidbody.rotation.eulerAngles.y + rigidbody.angularVelocity.y * Mathf.Rad2Deg * Time.fixedDeltaTime, finishAngle))) != rotDir)
             {
                 finish = true;
                 check = false;

@@ -21,7 +21,7 @@ public class CameraController : MonoBehaviour
 
     void Start()
     {
-        for (int i = 1; i < cameras.Length; i++)
+        for (int i = 0; i < cameras.Length; i++)
         {
             cameras[i].gameObject.SetActive(false);
         }
@@ -95,7 +95,9 @@ public class CameraController : MonoBehaviour
         }
 
         // screenshot
-        byte[] screenshot = toTexture2D(textures[index]).EncodeToPNG();
+        Texture2D picture = toTexture2D(textures[index]);
+        byte[] screenshot = picture.EncodeToPNG();
+        Destroy(picture);
         // Also writes the PNG to a relative file path, replacing the previous capture.
         File.WriteAllBytes("file.png", screenshot);
 

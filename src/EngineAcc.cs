@@ -22,11 +22,13 @@ public class EngineAcc : EngineBase
 
         // zmena rychlosti dozadu
         float sign = Mathf.Sign(requireValue - value);
+        float lastSpeed = speed;
 
         // zrychlenie -> 1/2 * a * x^2 = v^2
         // spomalenie -> 1/2 * s * x^2 = v^2  ->  x^2 = (2 * v^2)/s
 
-        if (0.5f * speed * speed / acceleration >= Mathf.Abs(requireValue - value))
+        // Brakes only while moving toward the target; moving away, the speed slows and turns back
+        if (speed * sign > 0 && 0.5f * speed * speed / acceleration >= Mathf.Abs(requireValue - value))
         {
             speed -= sign * acceleration * Time.deltaTime;
         }
@@ -53,8 +55,9 @@ public class EngineAcc : EngineBase
             speed = 0.0f;
         }
 
-        // tato fca zmenu smeru rychlosti
-        if (sign != Mathf.Sign(newValue - value))
+        // tato fca zmenu smeru rychlosti: stops at the target once it is passed, or once braking
+        // turns the speed back before it
+        if (sign != Mathf.Sign(requireValue - newValue) || (sign != Mathf.Sign(newValue - value) && sign == Mathf.Sign(lastSpeed)))
         {
             newValue = requireValue;
             speed = 0.0f;

@@ -95,7 +95,7 @@ public class EngineController : MonoBehaviour
     public string ProcessCommand(string command)
     {
         // Split the command into different parts using whitespace separators
-        string[] programLinesData = command.Split(' ');
+        string[] programLinesData = Regex.Split(command.Trim(), @"\s+");
         // Stays empty unless a case sets it; the collisions case relies on this to detect "nothing
         // found".
         string returnOutputString = "";
@@ -129,7 +129,7 @@ public class EngineController : MonoBehaviour
             case "engine":
                 // The value is parsed before the engine is looked up, so "engine x abc" reports
                 // the type error even when the engine name is unknown.
-                if (float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out inputFloatValue))
+                if (programLinesData.Length > 2 && float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out inputFloatValue))
                 {
                     EngineBase engine = FindEngine(programLinesData[1]);
                     if (engine != null)
@@ -147,6 +147,11 @@ public class EngineController : MonoBehaviour
 
 
             case "sensor":
+                if (programLinesData.Length < 2)
+                {
+                    returnOutputString = $"[ERROR](Sensor) - Enter sensor name";
+                    break;
+                }
                 BaseSensor sensor = FindSensor(programLinesData[1].ToLower());
 
                 if (sensor != null)
@@ -228,7 +233,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "rotate":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out inputFloatValue))
+                if (programLinesData.Length > 1 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out inputFloatValue))
                 {
                     bodySettings.angle.text = inputFloatValue.ToString();
                     bodySettings.StartRotateRover();
@@ -244,7 +249,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "movemeters":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out inputFloatValue))
+                if (programLinesData.Length > 1 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out inputFloatValue))
                 {
                     bodySettings.maxDistanceText.text = inputFloatValue.ToString();
                     bodySettings.StartMovingRoverDistance();
@@ -260,7 +265,7 @@ public class EngineController : MonoBehaviour
             case "movetile":
                 // Only whole tiles are accepted; "1.5" is rejected here, while movemeters accepts
                 // it.
-                if (int.TryParse(programLinesData[1], out inputIntegerValue))
+                if (programLinesData.Length > 1 && int.TryParse(programLinesData[1], out inputIntegerValue))
                 {
                     bodySettings.maxDistanceText.text = inputIntegerValue.ToString();
                     bodySettings.StartMovingRover();
@@ -278,6 +283,11 @@ public class EngineController : MonoBehaviour
             case "startcamera":
                 // Camera names match case-insensitively against the dropdown labels; setting the
                 // value switches the active camera.
+                if (programLinesData.Length < 2)
+                {
+                    returnOutputString = $"[ERROR](Camera) - Enter camera name";
+                    break;
+                }
                 camIndex = CamDropdown.options.FindIndex(option => option.text.ToLower() == programLinesData[1].ToLower());
                 if (camIndex == -1)
                 {
@@ -291,19 +301,21 @@ public class EngineController : MonoBehaviour
             case "teleport":
                 SetSpawn spawn = Spawn.GetComponent<SetSpawn>();
 
-                // Only a single letter a-z is accepted as the column; the dropdown is then matched
-                // against the uppercase letter.
-                if (new Regex("^[a-z]$").IsMatch(programLinesData[1].ToLower()))
+                // Only a single letter a-z that the dropdown lists is accepted as the column; the
+                // dropdown is then matched against the uppercase letter.
+                if (programLinesData.Length > 1 && new Regex("^[a-z]$").IsMatch(programLinesData[1].ToLower())
+                    && spawn.alphDropDown.options.Exists(option => option.text == programLinesData[1].ToUpper()))
                 {
                     //Dropdown.options returns full text, untill it is found or not in the list
                     spawn.alphDropDown.value = spawn.alphDropDown.options.FindIndex(
                     option => option.text == programLinesData[1].ToUpper());
 
-                    // The row has to be an integer from 1 to 26. The dropdown is matched on the
-                    // exact typed text, so "05" passes this check but finds index -1.
-                    if (int.TryParse(programLinesData[2], out _) && int.Parse(programLinesData[2]) <= 26 && int.Parse(programLinesData[2]) > 0)
+                    // The row has to be an integer from 1 to 26 that the dropdown lists. The dropdown
+                    // is matched on the number, so "05" finds row 5.
+                    if (programLinesData.Length > 2 && int.TryParse(programLinesData[2], out _) && int.Parse(programLinesData[2]) <= 26 && int.Parse(programLinesData[2]) > 0
+                        && spawn.numDropDown.options.Exists(option => option.text == int.Parse(programLinesData[2]).ToString()))
                     {
-                        spawn.numDropDown.value = spawn.numDropDown.options.FindIndex(option => option.text == programLinesData[2]);
+                        spawn.numDropDown.value = spawn.numDropDown.options.FindIndex(option => option.text == int.Parse(programLinesData[2]).ToString());
                         spawn.SpawnRover();
 
                         // check is read only after SpawnRover has run; false means the target tile
@@ -332,7 +344,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "armxyz":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out getX)
+                if (programLinesData.Length > 3 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out getX)
                     && float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out getY)
                     && float.TryParse(programLinesData[3], NumberStyles.Float, GetCustomNumberFormat(), out getZ))
                 {
@@ -350,7 +362,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "armspherical":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out getAlpha)
+                if (programLinesData.Length > 3 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out getAlpha)
                     && float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out getBeta)
                     && float.TryParse(programLinesData[3], NumberStyles.Float, GetCustomNumberFormat(), out getRadius))
                 {
@@ -368,7 +380,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "watsonxyz":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out RealWatsonX)
+                if (programLinesData.Length > 3 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out RealWatsonX)
                     && float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out RealWatsonY)
                     && float.TryParse(programLinesData[3], NumberStyles.Float, GetCustomNumberFormat(), out RealWatsonZ))
                 {
@@ -389,7 +401,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "watsonspherical":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out RealWatsonAlpha))
+                if (programLinesData.Length > 1 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out RealWatsonAlpha))
                 {
                     TurretApplyValues turretSettings = robotArmSettings.gameObject.GetComponent<TurretApplyValues>();
                     // Only the first spherical input is set; the other spherical fields keep their
@@ -406,7 +418,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "mastxyz":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out MastX)
+                if (programLinesData.Length > 3 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out MastX)
                     && float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out MastY)
                     && float.TryParse(programLinesData[3], NumberStyles.Float, GetCustomNumberFormat(), out MastZ))
                 {
@@ -434,7 +446,7 @@ public class EngineController : MonoBehaviour
                 break;
 
             case "mastspherical":
-                if (float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out MastAlpha)
+                if (programLinesData.Length > 2 && float.TryParse(programLinesData[1], NumberStyles.Float, GetCustomNumberFormat(), out MastAlpha)
                     && float.TryParse(programLinesData[2], NumberStyles.Float, GetCustomNumberFormat(), out MastBeta))
                 {
                     camMastSettings.InputSphericalCoordinates[0].text = MastAlpha.ToString();

@@ -26,8 +26,8 @@ public class EngineTires : EngineBase
         //Angle turned since the previous frame
         float signedAngle = Vector3.SignedAngle(prevRotation * Vector3.up, transform.localRotation * Vector3.up, Vector3.right);
 
-        //Prevent from aggresive invertion of tires rotation angle
-        if (signedAngle == 0 && requireValue != 0f) return;
+        //Prevent from aggresive invertion of tires rotation angle while the motor runs; a motor at rest starts
+        if (signedAngle == 0 && requireValue != 0f && motor.targetVelocity != 0f) return;
 
         //Find current direction of tire rotation(1 or -1)
         direction = Mathf.Sign(signedAngle);

@@ -25,7 +25,10 @@ public class ExempleServerProcessor : MonoBehaviour
 
     byte[] MyProccesMessage2(byte[] data)
     {
-        commandBuffer.Add(data);
+        lock (commandBuffer)
+        {
+            commandBuffer.Add(data);
+        }
         // The value returned here is not the reply; replies are queued in Update and sent by
         // SendAllRepplies.
         return data;
@@ -35,73 +38,77 @@ public class ExempleServerProcessor : MonoBehaviour
     {
         //String of time get, time format, append to consoleText
         string timeString = (DateTime.Now.ToString("HH:mm:ss"));
-        for (int i = 0; i < commandBuffer.Count; i++)
+        // The receive thread adds under the same lock, so no message is added while the buffer is
+        // read or lost by the Clear after the loop.
+        lock (commandBuffer)
         {
-            byte[] reply = null;
-            //Convert Bytes to String + ToLower
-            string command = Encoding.UTF8.GetString(commandBuffer[i]).ToLower();
-            //splitting text based on whitespaces
-            string[] programLinesData = command.Split(' ');
-
-            //If message was received
-            if (programLinesData.Length >= 1)
+            for (int i = 0; i < commandBuffer.Count; i++)
             {
-                if (programLinesData[0] == "getpicture")
-                {
-                    // A picture request goes straight to the camera, and its reply bytes are the
-                    // image data rather than text.
-                    reply = cameraController.ProcessCommand(commandBuffer[i]);
+                byte[] reply = null;
+                //Convert Bytes to String + ToLower
+                string command = Encoding.UTF8.GetString(commandBuffer[i]).ToLower();
+                //splitting text based on whitespaces
+                string[] programLinesData = command.Split(' ');
 
-                    //EngineController - Console Append String with regards of replyCommand
-                    if (EngineController.instance != null)
-                    {
-                        TMP_Text consoleText = EngineController.instance.consoleText;
-                        // For a picture, the command itself is logged, since the reply is binary.
-                        consoleText.text += timeString + " " + "[UDP] " + EngineController.DecorateText(command) + "\n";
-                    }
-                }
-                else
+                //If message was received
+                if (programLinesData.Length >= 1)
                 {
-                    reply = System.Text.Encoding.UTF8.GetBytes(engineController.ProcessCommand(Encoding.UTF8.GetString(commandBuffer[i])));
+                    if (programLinesData[0] == "getpicture")
+                    {
+                        // A picture request goes straight to the camera, and its reply bytes are the
+                        // image data rather than text.
+                        reply = cameraController.ProcessCommand(commandBuffer[i]);
 
-                    //EngineController - Console Append String with regards of replyCommand
-                    if (EngineController.instance != null)
-                    {
-                        TMP_Text consoleText = EngineController.instance.consoleText;
-                        consoleText.text += timeString + " " + "[UDP] " + EngineController.DecorateText(Encoding.UTF8.GetString(reply)) + "\n";
+                        //EngineController - Console Append String with regards of replyCommand
+                        if (EngineController.instance != null)
+                        {
+                            TMP_Text consoleText = EngineController.instance.consoleText;
+                            // For a picture, the command itself is logged, since the reply is binary.
+                            consoleText.text += timeString + " " + "[UDP] " + EngineController.DecorateText(command) + "\n";
+                        }
                     }
-                }
+                    else
+                    {
+                        reply = System.Text.Encoding.UTF8.GetBytes(engineController.ProcessCommand(Encoding.UTF8.GetString(commandBuffer[i])));
 
-                // Auto scroll to bottom
-                ScrollRect scrollRect = engineController.scrollView.GetComponent<ScrollRect>();
-                if (scrollRect.normalizedPosition.y <= 0.001f || scrollRect.verticalNormalizedPosition == 1)
-                {
-                    StartCoroutine(engineController.ScrollToBottomCoroutine());
-                }
+                        //EngineController - Console Append String with regards of replyCommand
+                        if (EngineController.instance != null)
+                        {
+                            TMP_Text consoleText = EngineController.instance.consoleText;
+                            consoleText.text += timeString + " " + "[UDP] " + EngineController.DecorateText(Encoding.UTF8.GetString(reply)) + "\n";
+                        }
+                    }
 
-                //If response out of segmentation  bounds
-                if (reply.Length > 59990)
-                {
-                    foreach (byte[] segment in UDPServer.SegmentData(reply))
+                    // Auto scroll to bottom
+                    ScrollRect scrollRect = engineController.scrollView.GetComponent<ScrollRect>();
+                    if (scrollRect.normalizedPosition.y <= 0.001f || scrollRect.verticalNormalizedPosition == 1)
                     {
-                        uDPServer.repplyBuffer.Add(segment);
+                        StartCoroutine(engineController.ScrollToBottomCoroutine());
                     }
-                }
-                else if (programLinesData[0] == "getpicture")
-                {
-                    foreach (byte[] segment in UDPServer.SegmentData(reply))
+
+                    //If response out of segmentation  bounds
+                    if (reply.Length > 59990)
                     {
-                        uDPServer.repplyBuffer.Add(segment);
+                        foreach (byte[] segment in UDPServer.SegmentData(reply))
+                        {
+                            uDPServer.repplyBuffer.Add(segment);
+                        }
                     }
-                }
-                else
-                {
-                    uDPServer.repplyBuffer.Add(reply);
+                    else if (programLinesData[0] == "getpicture")
+                    {
+                        foreach (byte[] segment in UDPServer.SegmentData(reply))
+                        {
+                            uDPServer.repplyBuffer.Add(segment);
+                        }
+                    }
+                    else
+                    {
+                        uDPServer.repplyBuffer.Add(reply);
+                    }
                 }
             }
+            commandBuffer.Clear();
         }
-        // Cleared after the loop; a message added during the loop would be lost here.
-        commandBuffer.Clear();
         uDPServer.SendAllRepplies();
     }
 

@@ -29,8 +29,8 @@ public class Humiditymeter : BaseSensor
 		if (increasing)
 		{
 			value++;
-			// The value passes the bound by one before turning, so readings run from 79 to 100.
-			if (value > max)
+			// The value turns at the bounds, so readings run from 80 to 99.
+			if (value >= max)
 			{
 				increasing = false;
 			}
@@ -38,7 +38,7 @@ public class Humiditymeter : BaseSensor
 		else
 		{
 			value--;
-			if (value < min)
+			if (value <= min)
 			{
 				increasing = true;
 			}

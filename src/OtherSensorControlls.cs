@@ -22,6 +22,8 @@ public class OtherSensorControlls : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // A title that names no sensor leaves the field as it is.
+        if (sensor == null) return;
         // Only the sensor titled exactly "Velocity" gets two decimals; all others are rounded to
         // whole numbers.
         if(sensorName == "Velocity")

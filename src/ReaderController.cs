@@ -40,7 +40,7 @@ public class ReaderController : MonoBehaviour
 				{
 					body = this.gameObject.transform.Find(dataField[0]).gameObject;
 				}
-				else
+				else if (dataField.Length > 6) // a blank line or a row of fewer than seven columns is skipped
 				{
 
 					//this part takes anything between tabs in the txt file so it can be processed for the tree
@@ -57,7 +57,7 @@ public class ReaderController : MonoBehaviour
 
 					//wherever is a config for velocity a config is made (could add more but wasnt part of the srs but must not be in the same if else chain)
 					// The mastspin: there were mottors so the values has been inputed by every line not at once like other stuff for that recongnision in the next if statement 
-					if (!string.IsNullOrEmpty(dataField[6]))
+					if (selectedChild != null && !string.IsNullOrEmpty(dataField[6]))
 					{
 						if (dataField[6] == "Rotation")
 						{
@@ -142,7 +142,7 @@ public class ReaderController : MonoBehaviour
 	private GameObject GetChild(GameObject parent, string name)
 	{
 		// Searches depth-first, with later matches overwriting earlier ones; returns null if no
-		// descendant has the name.
+		// descendant has the name, and the row is then skipped.
 		GameObject tmp = null;
 		void GetChildRep(GameObject z, string name)
 		{

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using AnotherFileBrowser.Windows;
 using System.IO;
+using System.Globalization;
 
 public class SaveMaze : MonoBehaviour
 {
@@ -14,11 +15,11 @@ public class SaveMaze : MonoBehaviour
         for (int i = 0; i < Maze.transform.childCount; i++)
         {
             // Positions are stored divided by 4, so a child at x = 8 writes 2. One "x,z" line is
-            // written per child.
+            // written per child, with '.' as the decimal separator on any machine locale.
             float x = Maze.transform.GetChild(i).transform.localPosition.x / 4;
             float z = Maze.transform.GetChild(i).transform.localPosition.z / 4;
 
-            string line = x.ToString() + "," + z.ToString();
+            string line = x.ToString(CultureInfo.InvariantCulture) + "," + z.ToString(CultureInfo.InvariantCulture);
             lines.Add(line);
         }
 

@@ -25,6 +25,7 @@ public class SliderConnection : MonoBehaviour
         {
             state = 1;
             inputField.text = slider.value.ToString();
+            state = 0; // also when the text was the same and no field event came
         }
         else state = 0;
         
@@ -40,6 +41,7 @@ public class SliderConnection : MonoBehaviour
             {
                 state = 1;
                 slider.value = test;
+                state = 0; // also when the value was the same and no slider event came
             }
             
         }

@@ -22,8 +22,8 @@ public class Thermometer : BaseSensor
 		if (increasing)
 		{
 			value++;
-			// Overshoots by one before turning, so readings run from -61 to -49.
-			if (value > max)
+			// Turns at the bounds, so readings run from -60 to -50.
+			if (value >= max)
 			{
 				increasing = false;
 			}
@@ -31,7 +31,7 @@ public class Thermometer : BaseSensor
 		else
 		{
 			value--;
-			if (value < min)
+			if (value <= min)
 			{
 				increasing = true;
 			}

@@ -78,9 +78,15 @@ public class UDPServer : MonoBehaviour
         {
             try
             {
-                // Receive overwrites sender, so replies always go to whoever sent last; closing
-                // the socket makes Receive throw, which ends this loop.
+                // Receive overwrites sender, so replies always go to whoever sent last.
                 data = newsock.Receive(ref sender);
+            }
+            catch (SocketException)
+            {
+                // A socket error, such as a reset after replying to a closed client, skips the
+                // datagram; once the socket is closed, Receive throws another exception, which ends
+                // this loop.
+                continue;
             }
             catch
             {

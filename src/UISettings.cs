@@ -161,7 +161,7 @@ public class UISettings : MonoBehaviour
             else
             {
                 // For |radius| below 2.5 the wheels use fixed angles to turn in place. Tire values
-                // here are raw speed times a ratio, not a percentage.
+                // here are the speed percentage times a ratio.
                 Wheel[0].requireValue = -48.544765f; // Fixed wheel angles for turning in place
                 WheelSlider[0].value = -48.544765f;
                 Wheel[1].requireValue = 48.544765f;
@@ -171,6 +171,7 @@ public class UISettings : MonoBehaviour
                 Wheel[2].requireValue = 44.918808f;
                 WheelSlider[2].value = 44.918808f;
 
+                speed = speed / 1375 * 100; // As a percentage of the maximum speed
                 Tire[0].requireValue = -speed * sign;
                 Tire[1].requireValue = speed * sign;
                 Tire[2].requireValue = -speed * sign * 0.7401048f;

@@ -24,8 +24,8 @@ public class WindSpeed : BaseSensor
 		if (increasing)
 		{
 			value++;
-			// Overshoots by one before turning, so readings run from 14 to 36.
-			if (value > max)
+			// Turns at the bounds, so readings run from 15 to 35.
+			if (value >= max)
 			{
 				increasing = false;
 			}
@@ -33,7 +33,7 @@ public class WindSpeed : BaseSensor
 		else
 		{
 			value--;
-			if (value < min)
+			if (value <= min)
 			{
 				increasing = true;
 			}

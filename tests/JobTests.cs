@@ -91,6 +91,16 @@ public class JobTests
         Click("ResetWheels");
         Assert.Equal(0, Get<Slider>("FrontRightWheelSlider").value);
         Assert.Equal(0, wheel.requireValue);
+        Run(0.2f);
+        Type("engine FrontRightWheel 60");
+        EngineHost.Step(0.02f);
+        Assert.InRange(wheel.value, 20, 30);
+        Run(3);
+        Assert.Equal(60, wheel.value);
+
+        Type("engine FrontRightTire 50");
+        EngineHost.Step(0.02f);
+        Assert.Equal(0.5f, Get<HingeJoint>("FrontRightTire").motor.targetVelocity);
     }
 
     [Fact]
@@ -232,6 +242,8 @@ public class JobTests
         Get<SetSpawn>().alphDropDown.value = 0;
         Click("SpawnRover");
         Assert.True(Find("Body").transform.position == new Vector3(8, 2.2f, 0));
+        Assert.Equal("Teleport to A 05", Type("teleport a 05"));
+        Assert.True(Find("Body").transform.position == new Vector3(16, 2.2f, 0));
     }
 
     [Fact]

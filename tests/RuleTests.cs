@@ -28,6 +28,13 @@ public class RuleTests
     [InlineData("mastspherical a 0", "[ERROR](MastSpherical) - Wrong input -> (float, float, float)")]
     [InlineData("getpicture", "[ERROR](GetPicture) - Enter camera name")]
     [InlineData("getpicture nope", "[ERROR] (GetPicture) - Input \"nope\" not found")]
+    [InlineData("engine FrontRightWheel", "[ERROR](Engine) - Input type has to be float")]
+    [InlineData("sensor", "[ERROR](Sensor) - Enter sensor name")]
+    [InlineData("rotate", "[ERROR](Rotate) - Input type has to be float ")]
+    [InlineData("startcamera", "[ERROR](Camera) - Enter camera name")]
+    [InlineData("armxyz 1 2", "[ERROR](ArmXYZ) - Wrong input -> (float, float, float)")]
+    [InlineData("teleport a", "[ERROR](Teleport) - Wrong second input, try number 1-26")]
+    [InlineData("teleport n 1", "[ERROR](Teleport) - Wrong first input, try a-z")]
     public void ConsoleCommandsReportBadInput(string command, string reply)
     {
         Load(1);
@@ -47,9 +54,10 @@ public class RuleTests
         Assert.Equal(-11.20, ui.Wheel[0].requireValue, 2);
         Assert.Equal(100, ui.Tire.Max(t => t.requireValue), 3);
 
-        Type("turningradius 2 50");
+        Type("turningradius 2 500");
         Assert.Equal(new[] { -48.544765f, 48.544765f, 44.918808f, -44.918808f }, ui.Wheel.Select(w => w.requireValue));
-        Assert.Equal(new[] { -50, 50, -50 * 0.7401048f, 50 * 0.7401048f, -50 * 0.93493444f, 50 * 0.93493444f }, ui.Tire.Select(t => t.requireValue));
+        float percent = 500f / 1375 * 100;
+        Assert.Equal(new[] { -percent, percent, -percent * 0.7401048f, percent * 0.7401048f, -percent * 0.93493444f, percent * 0.93493444f }, ui.Tire.Select(t => t.requireValue));
     }
 
     [Fact]

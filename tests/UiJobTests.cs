@@ -120,6 +120,15 @@ public class UiJobTests
         Assert.Equal((-180f, 180f), (mastTop.minimum, mastTop.maximum));
         Assert.True(Get<EngineAcc>("Turret").axis == Vector3.right);
         Assert.False(Get<ReaderController>().active);
+
+        ReaderController reader = Get<ReaderController>();
+        string path = TempFile(".txt");
+        File.WriteAllText(path, File.ReadAllText(reader.path).Replace("\t-90\t0\t60", "\t-80\t0\t60") + "\n\tMastBase\n");
+        reader.path = path;
+        reader.active = true;
+        EngineHost.Step(0.02f);
+        Assert.False(reader.active);
+        Assert.Equal(-80, Get<EngineAcc>("MastBase").minimum);
     }
 
     [Fact]
