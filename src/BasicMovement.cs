@@ -29,10 +29,10 @@ public class BasicMovement : MonoBehaviour
 
     private Vector3 startPosition;
 
-    private bool check = false;
-    private bool check2 = false;
-    private bool finish = false;
-    private bool finish2 = false;
+    private bool rotating = false;
+    private bool moving = false;
+    private bool rotationFinished = false;
+    private bool moveFinished = false;
     private int rotDir;
 
     /// <summary>
@@ -41,7 +41,7 @@ public class BasicMovement : MonoBehaviour
     /// </summary>
     private void FixedUpdate()
     {
-        if (check)
+        if (rotating)
         {
             Compass compass = this.gameObject.GetComponent<Compass>();
             actAngle = compass.GetValue()[0];
@@ -53,12 +53,12 @@ public class BasicMovement : MonoBehaviour
             // mismatch with rotDir means the turn is done.
             if (Mathf.RoundToInt(Mathf.Sign(Mathf.DeltaAngle(rigidbody.rotation.eulerAngles.y + rigidbody.angularVelocity.y * Mathf.Rad2Deg * Time.fixedDeltaTime, finishAngle))) != rotDir)
             {
-                finish = true;
-                check = false;
+                rotationFinished = true;
+                rotating = false;
             }
         }
 
-        if (check2)
+        if (moving)
         {
             // Typed distances are scaled by 4 into scene units, so typing 2.5 stops the rover
             // after 10 units in either direction.
@@ -68,8 +68,8 @@ public class BasicMovement : MonoBehaviour
                 {
                     engine.slider.value = 0.0f;
                 }
-                finish2 = true;
-                check2 = false;
+                moveFinished = true;
+                moving = false;
             }
         }
     }
@@ -171,9 +171,9 @@ public class BasicMovement : MonoBehaviour
 
         var pos = transform.localPosition;
 
-        check = true;
-        yield return new WaitUntil(() => finish);
-        finish = false;
+        rotating = true;
+        yield return new WaitUntil(() => rotationFinished);
+        rotationFinished = false;
 
         rigidbody.constraints = RigidbodyConstraints.FreezeRotationY;
 
@@ -230,7 +230,7 @@ public class BasicMovement : MonoBehaviour
             tire.slider.value = sign * speed;
         }
 
-        check2 = true;
+        moving = true;
         yield return new WaitUntil(() =>
         {
             // Whichever world axis the rover faces more closely is the travel axis; the other
@@ -246,9 +246,9 @@ public class BasicMovement : MonoBehaviour
 
             this.transform.rotation = Quaternion.Euler(new Vector3(this.transform.rotation.eulerAngles.x, startRotY, this.transform.rotation.eulerAngles.z));
 
-            return finish2;
+            return moveFinished;
         });
-        finish2 = false;
+        moveFinished = false;
 
         Vector3 degVector = new Vector3(0, 0, 0);
         if (Mathf.Abs(this.transform.forward.z) > Mathf.Abs(this.transform.forward.x))
@@ -292,9 +292,9 @@ public class BasicMovement : MonoBehaviour
             tire.slider.value = sign * speed;
         }
 
-        check2 = true;
-        yield return new WaitUntil(() => finish2);
-        finish2 = false;
+        moving = true;
+        yield return new WaitUntil(() => moveFinished);
+        moveFinished = false;
 
         finished = true;
     }

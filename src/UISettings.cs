@@ -22,8 +22,8 @@ public class UISettings : MonoBehaviour
     public InputField roverSpeed;
     public InputField steerRadius;
 
-    bool test = true;
-    bool test2 = true;
+    bool automaticWheelReady = true;
+    bool tireChangeReady = true;
 
     #endregion
 
@@ -69,22 +69,22 @@ public class UISettings : MonoBehaviour
     }
     
     /// <summary>
-    /// Slider values between -5 and 5 snap to 0. test2 blocks the re-entrant call caused by setting
-    /// the slider.
+    /// Slider values between -5 and 5 snap to 0. A false tireChangeReady blocks the re-entrant call
+    /// caused by setting the slider.
     /// </summary>
     public void TireValueChange(int index)
     {      
-        if(!test2) return;
+        if(!tireChangeReady) return;
         if(TireSlider[index].value >= 5 || TireSlider[index].value <= -5)
         {
             Tire[index].requireValue = TireSlider[index].value;
         }
         else
         {
-            test2 = false;
+            tireChangeReady = false;
             Tire[index].requireValue = 0;
             TireSlider[index].value = 0;
-            test2 = true;
+            tireChangeReady = true;
         }
 
     }
@@ -95,13 +95,13 @@ public class UISettings : MonoBehaviour
     }
 
     /// <summary>
-    /// Derives steering angles and tire speeds from the speed and radius fields. test blocks
-    /// re-entry while the sliders are being set.
+    /// Derives steering angles and tire speeds from the speed and radius fields. A false
+    /// automaticWheelReady blocks re-entry while the sliders are being set.
     /// </summary>
     public void AutomaticWheel()
     {
-      if(!test) return;
-      test = false;
+      if(!automaticWheelReady) return;
+      automaticWheelReady = false;
       
       float radius = 0;
         
@@ -205,7 +205,7 @@ public class UISettings : MonoBehaviour
         {
             Debug.LogError("Wrong radius input");
         } 
-      test = true;
+      automaticWheelReady = true;
     }
 
 
