@@ -142,13 +142,12 @@ public class CamMastApplyValues : MonoBehaviour
 
     public Vector3 CartesianToSpherical(Vector3 cartCoords)
     {
-        Vector3 vec = cartCoords;
-        float radius = vec.magnitude;
+        float radius = cartCoords.magnitude;
         // Undoes the 90 degree offset of SphericalToCartesian; the result is in radians with
         // radius in x.
-        float theta = -0.5f * Mathf.PI + Mathf.Atan2(vec.z, vec.x);
+        float theta = -0.5f * Mathf.PI + Mathf.Atan2(cartCoords.z, cartCoords.x);
         // A zero vector divides by zero here.
-        float phi = Mathf.Asin(vec.y / radius);
+        float phi = Mathf.Asin(cartCoords.y / radius);
 
         return new Vector3(radius, theta, phi);
     }

@@ -18,8 +18,8 @@ public class Compass : BaseSensor
 	public override float[] GetValue()
 	{
 		// World yaw in degrees, in [0,360).
-		float companyRotation = transform.rotation.eulerAngles.y;
+		float compassRotation = transform.rotation.eulerAngles.y;
 
-		return new float[] { companyRotation };
+		return new float[] { compassRotation };
 	}
 }

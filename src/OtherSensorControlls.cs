@@ -14,7 +14,6 @@ public class OtherSensorControlls : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        string txt = inputField.text;
         sensorName = title.text;
         sensor = FindSensor(sensorName);
     }

@@ -70,14 +70,11 @@ public class RobotArmApplyValues : MonoBehaviour
 	}
 	public void ApplyArmValuesSpherical()
 	{
-		if (!(float.TryParse(alphaInput.text, out float x) && float.TryParse(betaInput.text, out float y) && float.TryParse(radiusInput.text, out float z)))
+		if (!(float.TryParse(alphaInput.text, out float alpha) && float.TryParse(betaInput.text, out float beta) && float.TryParse(radiusInput.text, out float radius)))
 		{
 			Debug.LogError("Wrong input");
 			return;
 		}
-		float alpha = x;
-		float beta = y;
-		float radius = z;
 		// Alpha and beta are read as degrees, and SphericalToCartesian adds the arm origin offset
 		// itself.
 		target.localPosition = SphericalToCartesian(radius, alpha, beta);
@@ -130,10 +127,9 @@ public class RobotArmApplyValues : MonoBehaviour
 	/// </summary>
 	public Vector3 CartesianToSpherical(Vector3 cartCoords)
 	{
-		Vector3 v3 = cartCoords;
-		float r = v3.magnitude;
-		float azimuth = (-(Mathf.PI / 2)) + Mathf.Atan2(v3.z, v3.x);
-		float elevation = Mathf.Asin(v3.y / r);
+		float r = cartCoords.magnitude;
+		float azimuth = (-(Mathf.PI / 2)) + Mathf.Atan2(cartCoords.z, cartCoords.x);
+		float elevation = Mathf.Asin(cartCoords.y / r);
 		return new Vector3(r, azimuth, elevation);	
 	}
 }

@@ -56,9 +56,9 @@ public class TurretApplyValues : MonoBehaviour
         // Maps the 0..360 output into -180..180 for the slider, so 270 becomes -90.
         angle = (angle > 180) ? angle -360 : angle;
         Turret.value = angle;
-        float angle2 = VirtualWrist.localRotation.eulerAngles.y;
-        angle2 = (angle2 > 180) ? angle2 - 360 : angle2;
-        Wrist.value = angle2;
+        float wristAngle = VirtualWrist.localRotation.eulerAngles.y;
+        wristAngle = (wristAngle > 180) ? wristAngle - 360 : wristAngle;
+        Wrist.value = wristAngle;
     }
     /// <summary>
     /// Takes the offset from the wrist in world units and fills the spherical fields in degrees.
@@ -85,9 +85,9 @@ public class TurretApplyValues : MonoBehaviour
         float angle = VirtualArm.GetComponent<TurretController>().angle;
         angle = (angle > 180) ? angle -360 : angle;
         Turret.value = angle;
-        float angle2 = VirtualWrist.localRotation.eulerAngles.y;
-        angle2 = (angle2 > 180) ? angle2 - 360 : angle2;
-        Wrist.value = angle2;
+        float wristAngle = VirtualWrist.localRotation.eulerAngles.y;
+        wristAngle = (wristAngle > 180) ? wristAngle - 360 : wristAngle;
+        Wrist.value = wristAngle;
     }
 
     /// <summary>

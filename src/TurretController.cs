@@ -34,17 +34,8 @@ public class TurretController : MonoBehaviour
     /// </summary>
     public void CalculateAngles() 
     {
-        Vector3 m1 = Wrist.TransformDirection(-(Vector3.forward));
-        Vector3 m2 = Wrist.TransformDirection(Vector3.right);
-
-        
         //make the z axes of the VirtualWristOrigin and the robotArm target point the same direction
         VirtualWristOrigin.rotation = Quaternion.Euler(90, 0, 0);
-        Vector3 targetArmPosition = robotArmController.target.localPosition;
-
-        
-
-        float VirtRot = robotArmController.GetDegAngleToPlaneZ(targetArmPosition);
 
         //calculate the angle from target to the turret
         Vector3 turretPosition = target.position - Wrist.position;
