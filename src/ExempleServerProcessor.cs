@@ -20,10 +20,10 @@ public class ExempleServerProcessor : MonoBehaviour
 
     void Start()
     {
-        uDPServer.processMessage = new UDPServer.ProcessMessage(MyProccesMessage2);
+        uDPServer.processMessage = new UDPServer.ProcessMessage(QueueMessage);
     }
 
-    byte[] MyProccesMessage2(byte[] data)
+    byte[] QueueMessage(byte[] data)
     {
         lock (commandBuffer)
         {
@@ -87,7 +87,7 @@ public class ExempleServerProcessor : MonoBehaviour
                     }
 
                     //If response out of segmentation  bounds
-                    if (reply.Length > 59990)
+                    if (reply.Length > UDPServer.MAXMESSAGEDATASIZE)
                     {
                         foreach (byte[] segment in UDPServer.SegmentData(reply))
                         {

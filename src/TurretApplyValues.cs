@@ -73,8 +73,8 @@ public class TurretApplyValues : MonoBehaviour
             Vector3 sph = CartesianToSpherical(targ);
             // Field 0 is the polar angle and field 1 the elevation, converted from radians to
             // degrees and rounded to three places.
-            InputSphericalCoordinates[0].text = Math.Round(sph.y * (180 / Mathf.PI), 3).ToString(); 
-            InputSphericalCoordinates[1].text = Math.Round(sph.z * (180 / Mathf.PI), 3).ToString(); 
+            InputSphericalCoordinates[0].text = Math.Round(sph.y * Mathf.Rad2Deg, 3).ToString(); 
+            InputSphericalCoordinates[1].text = Math.Round(sph.z * Mathf.Rad2Deg, 3).ToString(); 
         }
          else
          {

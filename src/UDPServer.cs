@@ -26,7 +26,7 @@ public class UDPServer : MonoBehaviour
     Thread receiveThread;
 
     /// <summary>
-    /// Each chunk from SegmentData is at most this size: a 10-byte header plus up to 50000 data
+    /// Each chunk from SegmentData is at most this size: a 10-byte header plus up to 59990 data
     /// bytes.
     /// </summary>
     public const int MAXMESSAGESIZE = 60000;
@@ -129,15 +129,15 @@ public class UDPServer : MonoBehaviour
         // Rounded up, so 120000 bytes gives 3.
         int countMessages = Mathf.CeilToInt((float)data.Length/ UDPServer.MAXMESSAGEDATASIZE);
         // Count is split base 255, not 256: 300 gives {1, 45}.
-        byte[] containingAdress = new byte[2] {(byte)(countMessages / 255), (byte)(countMessages - ((int)(countMessages / 255)) * 255) };
+        byte[] countBytes = new byte[2] {(byte)(countMessages / 255), (byte)(countMessages - (countMessages / 255) * 255) };
         byte[] packetId = new byte[6] { (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256) };
         int counter = 0;
         for (int i = 0;i < data.Length; i+= UDPServer.MAXMESSAGEDATASIZE)
         {
             byte hightcounter = (byte)(counter / 255);
-            byte lowcounter = (byte)(counter - ((int)(counter / 255)) * 255);
+            byte lowcounter = (byte)(counter - (counter / 255) * 255);
             // Header is 6 random id bytes, 2 count bytes, 2 index bytes, then the data slice.
-            result.Add(packetId.Concat(containingAdress).Concat(new byte[2] { hightcounter, lowcounter })
+            result.Add(packetId.Concat(countBytes).Concat(new byte[2] { hightcounter, lowcounter })
                 .Concat(data.Skip(i).Take(UDPServer.MAXMESSAGEDATASIZE)).ToArray());
             counter++;
         }
