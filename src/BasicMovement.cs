@@ -250,19 +250,19 @@ public class BasicMovement : MonoBehaviour
         });
         moveFinished = false;
 
-        Vector3 degVector = new Vector3(0, 0, 0);
+        Vector3 axisDirection;
         if (Mathf.Abs(this.transform.forward.z) > Mathf.Abs(this.transform.forward.x))
         {
-            degVector = new Vector3(0, 0, 1) * Mathf.Sign(this.transform.forward.z);
+            axisDirection = new Vector3(0, 0, 1) * Mathf.Sign(this.transform.forward.z);
         }
         else
         {
-            degVector = new Vector3(1, 0, 0) * Mathf.Sign(this.transform.forward.x);
+            axisDirection = new Vector3(1, 0, 0) * Mathf.Sign(this.transform.forward.x);
         }
 
         // Snaps the final position to exactly 4 × distance along the nearest world axis; for
         // example a distance of -1 facing +z ends 4 units back along z.
-        this.transform.position = new Vector3(startPosition.x, this.transform.position.y, startPosition.z) + degVector * maxDistance * 4.0f;
+        this.transform.position = new Vector3(startPosition.x, this.transform.position.y, startPosition.z) + axisDirection * maxDistance * 4.0f;
 
         rigidbody.constraints = RigidbodyConstraints.None;
 

@@ -27,14 +27,14 @@ public class EndSensor : BaseSensor
 		// Limits are read on every call, so changes loaded from the joint file take effect.
 		EngineBase endBase = GetComponent<EngineBase>();
 		switchAxis = endBase.axis;
-		float rot = endBase.maximum;
+		float endAngle = endBase.maximum;
 		if (endSensorDirection == EndSensorDirection.minimum)
 		{
-			rot = endBase.minimum;
+			endAngle = endBase.minimum;
 		}
 		// Unity's quaternion equality allows only a tiny tolerance, so the joint must sit almost
 		// exactly on the limit.
-		if (transform.localRotation == Quaternion.AngleAxis(rot, switchAxis))
+		if (transform.localRotation == Quaternion.AngleAxis(endAngle, switchAxis))
 		{
 			return new float[] { 1 };
 		}

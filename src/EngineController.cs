@@ -57,14 +57,14 @@ public class EngineController : MonoBehaviour
         string timeString = (DateTime.Now.ToString("HH:mm:ss"));
         // The builder starts from the existing console text, so new replies are appended and
         // earlier output is kept.
-        var TextWriter = new StringBuilder(consoleText.text);
+        var consoleBuilder = new StringBuilder(consoleText.text);
 
         //All lines for loop
         for (int i = 0; i < programLines.Length; i++)
         {
-            TextWriter.AppendLine($"{timeString} {DecorateText(ProcessCommand(programLines[i]))}");
+            consoleBuilder.AppendLine($"{timeString} {DecorateText(ProcessCommand(programLines[i]))}");
         }
-        consoleText.text = TextWriter.ToString();
+        consoleText.text = consoleBuilder.ToString();
 
         // Auto scroll to bottom
         ScrollRect scrollRect = scrollView.GetComponent<ScrollRect>();

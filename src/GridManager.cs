@@ -27,8 +27,7 @@ public class GridManager : MonoBehaviour
             if (-X / 2 <= x && x <= X / 2 && -Y / 2 <= y && y <= Y / 2)
             {
                 GameObject newOBJ = Instantiate(Cube, new Vector3(x, 0, y), Quaternion.identity);
-                string helpText = "Tile " + x + " " + y;
-                newOBJ.name = helpText;
+                newOBJ.name = "Tile " + x + " " + y;
             }
             if (x == y || (x < 0 && x == -y) || (x > 0 && x == 4 - y))
             {
@@ -49,8 +48,7 @@ public class GridManager : MonoBehaviour
             for (int y = 0; y < width; y += 4)
             {
                 GameObject newOBJ = Instantiate(Cube, new Vector3(y, 0, x), Quaternion.identity);
-                string helpText = "Tile " + (y / 4) + " " + (x / 4);
-                newOBJ.name = helpText;
+                newOBJ.name = "Tile " + (y / 4) + " " + (x / 4);
             }
         }
     }
@@ -63,29 +61,25 @@ public class GridManager : MonoBehaviour
         for (int i = 0; i <= height; i += 4)
         {
             GameObject newOBJ = Instantiate(Cube, new Vector3(-4, 4, i), Quaternion.identity);
-            string helpText = "Tile " + -1 + " " + (i / 4);
-            newOBJ.name = helpText;
+            newOBJ.name = "Tile " + -1 + " " + (i / 4);
 
         }
         for (int i = 0; i <= width; i += 4)
         {
             GameObject newOBJ = Instantiate(Cube, new Vector3(i, 4, height), Quaternion.identity);
-            string helpText = "Tile " + (i / 4) + " " + (height / 4);
-            newOBJ.name = helpText;
+            newOBJ.name = "Tile " + (i / 4) + " " + (height / 4);
         }
         // Runs down to -4 so the right side also covers the bottom-right corner.
         for (int i = height - 4; i >= -4; i -= 4)
         {
             GameObject newOBJ = Instantiate(Cube, new Vector3(width, 4, i), Quaternion.identity);
-            string helpText = "Tile " + width / 4 + " " + (i / 4);
-            newOBJ.name = helpText;
+            newOBJ.name = "Tile " + width / 4 + " " + (i / 4);
         }
         // Runs down to -4 so the bottom row also fills the bottom-left corner at (-4, -4).
         for (int i = width - 4; i >= -4; i -= 4)
         {
             GameObject newOBJ = Instantiate(Cube, new Vector3(i, 4, -4), Quaternion.identity);
-            string helpText = "Tile " + (i / 4) + " " + -1;
-            newOBJ.name = helpText;
+            newOBJ.name = "Tile " + (i / 4) + " " + -1;
         }
     }
 }

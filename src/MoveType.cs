@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// How a panel is moved by user input.
+/// How an engine applies its value: as a position along its axis or a rotation about it.
 /// </summary>
 public enum MoveType
 {

@@ -143,27 +143,27 @@ public class ReaderController : MonoBehaviour
 	{
 		// Searches depth-first, with later matches overwriting earlier ones; returns null if no
 		// descendant has the name, and the row is then skipped.
-		GameObject tmp = null;
-		void GetChildRep(GameObject z, string name)
+		GameObject found = null;
+		void GetChildRep(GameObject node, string name)
 		{
-			Transform child = z.transform.Find(name);
+			Transform child = node.transform.Find(name);
 			if (child == null)
 			{
-				if (z.transform.childCount > 0)
+				if (node.transform.childCount > 0)
 				{
-					for (int i = 0; i < z.transform.childCount; i++)
+					for (int i = 0; i < node.transform.childCount; i++)
 					{
-						GetChildRep(z.transform.GetChild(i).gameObject, name);
+						GetChildRep(node.transform.GetChild(i).gameObject, name);
 					}
 				}
 			}
 			else
 			{
-				tmp = child.gameObject;
+				found = child.gameObject;
 			}
 		}
 		GetChildRep(parent, name);
-		return tmp;
+		return found;
 	}
 
 }

@@ -40,18 +40,18 @@ public class SetSpawn : MonoBehaviour
 
     public void SpawnRover()
     {
-        int alphaNum = alphDropDown.value;
-        int Num = numDropDown.value;
+        int letterIndex = alphDropDown.value;
+        int numberIndex = numDropDown.value;
         // Tiles are named "Tile {number} {letter}" from dropdown indices, and a missing tile
         // throws.
-        Vector3 placeholder = this.gameObject.transform.Find("Tile " + Num + " " + alphaNum).position;
+        Vector3 tilePosition = this.gameObject.transform.Find("Tile " + numberIndex + " " + letterIndex).position;
 
-        SpawnCheck(placeholder);
+        SpawnCheck(tilePosition);
 
         // The rover is placed at height 2.2 above the tile.
-        placeholder.y = 2.2f;
+        tilePosition.y = 2.2f;
 
-        if(check) { Body.transform.position = placeholder; }
+        if(check) { Body.transform.position = tilePosition; }
     }
 
     public void SpawnCheck(Vector3 position)

@@ -37,10 +37,10 @@ public class SliderConnection : MonoBehaviour
         {
             // Only integer text moves the slider. Any other text leaves both the slider and state
             // unchanged.
-            if(int.TryParse(inputField.text, out int test))
+            if(int.TryParse(inputField.text, out int number))
             {
                 state = 1;
-                slider.value = test;
+                slider.value = number;
                 state = 0; // also when the value was the same and no slider event came
             }
             
